@@ -144,7 +144,7 @@ public class IAPManager : MonoSingleton<IAPManager>, IStoreListener
 			{
 				if (l_Item.hasReceipt)
 				{
-					ObscuredPrefs.SetInt("ShopBtnsState1", 2);
+					PlayerPrefs.SetInt("ShopBtnsState1", 2);
 				}
 				AdmobManager.isRemoveAdsPurchased = l_Item.hasReceipt;
 				ObscuredPrefs.SetBool("IS_REMOVE_ADS_PURCHASED", AdmobManager.isRemoveAdsPurchased);

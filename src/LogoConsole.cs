@@ -31,6 +31,8 @@ public class LogoConsole : MonoBehaviour
         cautionSpr.SetActive(false);
 
         GetComponent<AudioSource>().PlayOneShot(sndFire, 0.7f);
+        // Signs the player in to the game services once, when the game starts.
+        GameServiceManager.Init();
 
         StartCoroutine(CallLogo());
     }

@@ -7,6 +7,18 @@ using System.Collections;
 /// </summary>
 public class TutorialManager : MonoBehaviour {
 
+	/// <summary>
+	/// The tutorial steps kept in tutorState. Later steps are plain numbers: InitTutor5 moves on to 6 and
+	/// InitTutor6 to 7.
+	/// </summary>
+	public static class TutorState {
+		public const int NONE = 0;
+		public const int STEP_1 = 1;
+		public const int STEP_2 = 2;
+		public const int STEP_3 = 3;
+		public const int STEP_4 = 4;
+		public const int STEP_5 = 5;
+	}
 	
 	public UISlicedSprite boostBackgroundSpr;
 	public GameObject[] tutorialShadow;
