@@ -24,7 +24,7 @@ public class Player
             case "click": Frame(() => EngineHost.SendToAll(words[1])); break;
             case "press": Frame(() => EngineHost.SendToAll(words[1] == "left" ? "OnPressLeft" : "OnPressRight")); break;
             case "release": Frame(() => EngineHost.SendToAll(words[1] == "left" ? "OnReleaseLeft" : "OnReleaseRight")); break;
-            case "touch": Frame(() => Touch(Collider(words[1]), Collider(words[2]), true)); break;
+            case "touch": Touch(GameObject.Find(words[1]), GameObject.Find(words[2]), words); break;
             case "throw": Throw(int.Parse(words[1])); break;
             case "focus": EngineHost.Focus(words[1] == "on"); break;
             case "quit": EngineHost.Quit(); break;
@@ -32,8 +32,6 @@ public class Player
             default: System.Console.WriteLine("unknown command: " + words[0]); break;
         }
     }
-
-    static Collider Collider(string objectName) { return GameObject.Find(objectName).GetComponent<Collider>(); }
 
     /// <summary>A frame, with the player's taps and contacts (if any) given as the engine gives input.</summary>
     void Frame(Action input = null)
@@ -74,6 +72,12 @@ public class Player
         b.gameObject.SendMessage(message, trigger ? (object)a : new Collision(a));
     }
 
+    void Touch(GameObject a, GameObject b, string[] words)
+    {
+        if (a == null || b == null) System.Console.WriteLine("nothing active is named " + (a == null ? words[1] : words[2]));
+        else Frame(() => Touch(a.GetComponent<Collider>(), b.GetComponent<Collider>(), true));
+    }
+
     /// <summary>Runs frames until the condition holds, a minute of game time at most.</summary>
     void RunUntil(Func<bool> done)
     {
@@ -86,8 +90,13 @@ public class Player
     /// </summary>
     void Throw(int n)
     {
-        Transform ball = GameObject.Find("ball").transform;
         CheckCollider checker = (CheckCollider)UnityEngine.Object.FindObjectOfType(typeof(CheckCollider));
+        if (checker == null)
+        {
+            System.Console.WriteLine("no pin set here");
+            return;
+        }
+        Transform ball = GameObject.Find("ball").transform;
         Collider ballCollider = ball.GetComponent<Collider>(), checkerCollider = checker.GetComponent<Collider>();
         float pinZ = checker.transform.position.z;
         RunUntil(() => ball.position.z >= pinZ - 1);

@@ -48,6 +48,7 @@ public class TutorialTests
         Assert.Equal(TutorialManager.TutorState.STEP_4, tutor.tutorState);
         Assert.True(tutor.boosterEnabled);
         Assert.Equal(16f, ball.limitTimeForBoost);
+        Assert.Equal(new[] { -80f, 0f, 40f }, new[] { "Lane4", "Lane5", "Lane6" }.Select(l => GameObject.Find(l).transform.position.z));
         Assert.Equal("Push\nBoost Button", Play.Text("TutorialLabel"));
         Assert.True(Shadow(3));
 

@@ -29,7 +29,7 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = (GameObject)original;
             GameObject copy = GameObject.CopyOf(source, null);
             copy.name = source.name + "(Clone)";
             EngineHost.Awaken(copy);
@@ -86,7 +86,6 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
             get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -225,8 +224,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         /// <summary>World position: the parent's position plus the local one.</summary>
         public Vector3 position
