@@ -47,6 +47,13 @@ static class Play
 
     public static Player ToStage(int stage) { return Start().ToStage(stage); }
 
+    /// <summary>25 energy balls, then the time the gauge bar takes to fill.</summary>
+    public static Player FillGauge(this Player player)
+    {
+        for (int i = 0; i < 25; i++) player.Run("touch ball EnergyBall" + i);
+        return player.Run("wait 4.1");
+    }
+
     public static T Find<T>(string name) where T : Component
     {
         return GameObject.Find(name).GetComponent<T>();

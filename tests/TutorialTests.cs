@@ -41,8 +41,7 @@ public class TutorialTests
 
         player.Run("throw 0");
         Assert.NotNull(GameObject.Find("EnergyBallSet"));
-        for (int i = 0; i < 25; i++) player.Run("touch ball EnergyBall" + i);
-        player.Run("wait 4.1");
+        player.FillGauge();
         Assert.Equal(TutorialManager.TutorState.STEP_3, tutor.tutorState);
         player.Run("throw 0");
         Assert.Equal(TutorialManager.TutorState.STEP_4, tutor.tutorState);
