@@ -1,6 +1,7 @@
 // The engine's part at play time: starts the Logo scene and plays the player's input, one command a
 // line, running the frames and reporting the physics contacts that the stand-in engine does not find.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -44,7 +45,7 @@ public class Player
     }
 
     // The watched colliders meet when they come within half a unit, and part when they move apart.
-    readonly System.Collections.Generic.HashSet<Collider[]> touching = new System.Collections.Generic.HashSet<Collider[]>();
+    readonly HashSet<Collider[]> touching = new HashSet<Collider[]>();
 
     void ReportContacts()
     {

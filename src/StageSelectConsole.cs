@@ -11,6 +11,7 @@ public class StageSelectConsole : MonoBehaviour {
 
 	private GameObject stageCamera;
 	private Vector3 startPos;
+	private Vector3 destPos;
 	private int destState;
 	private bool isMoving;
 	private float countTimeForMove;
@@ -40,7 +41,7 @@ public class StageSelectConsole : MonoBehaviour {
 			return;
 
 		countTimeForMove += Time.deltaTime;
-		stageCamera.transform.position = Vector3.Lerp(startPos, GameObject.Find("Dest" + destState).transform.position, countTimeForMove / limitTimeForMove);
+		stageCamera.transform.position = Vector3.Lerp(startPos, destPos, countTimeForMove / limitTimeForMove);
 
 		// The travel ends once the camera is at the stop and CameraScript has reported it.
 		if(countTimeForMove >= limitTimeForMove && moveState == destState)
@@ -57,6 +58,7 @@ public class StageSelectConsole : MonoBehaviour {
 
 		destState = stop;
 		startPos = stageCamera.transform.position;
+		destPos = GameObject.Find("Dest" + stop).transform.position;
 		countTimeForMove = 0;
 		isMoving = true;
 	}
