@@ -58,6 +58,8 @@ public class AdmobManager : MonoSingleton<AdmobManager>{
 		string adUnitId;
 		
 		adUnitId = androidInterstitialId;
+		if(Application.platform == RuntimePlatform.IPhonePlayer)
+			adUnitId = iosInterstitialId;
 
 		interstitial = new InterstitialAd(adUnitId);
 		AdRequest request = new AdRequest.Builder().Build();
@@ -78,6 +80,7 @@ public class AdmobManager : MonoSingleton<AdmobManager>{
 			return false;
 		
 		if(!interstitial.IsLoaded()){
+			interstitial.Destroy();
 			RequestInterstitial();
 			return false;
 		}
@@ -116,6 +119,8 @@ public class AdmobManager : MonoSingleton<AdmobManager>{
 		string adUnitId;
 		
 		adUnitId = androidBaannerId;
+		if(Application.platform == RuntimePlatform.IPhonePlayer)
+			adUnitId = iosBannerId;
 
 		bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();

@@ -21,6 +21,7 @@ public class BallScript : MonoBehaviour {
     public GameObject camParent; // 카메라 부모
     public GameObject camera; // 메인 카메라
     public float limitSpeed;
+    private IEnumerator slowPad; // the running recovery of the last slow pad
     private int count;
     public Camera nguiCamera;
 
@@ -165,7 +166,9 @@ public class BallScript : MonoBehaviour {
 
 			soundManager.PlaySoundSlow();
 			effectManager.CreateSlow(_col.gameObject.transform.position);
-			StartCoroutine(CallSlowPad());
+			if(slowPad != null) StopCoroutine(slowPad);
+			slowPad = CallSlowPad();
+			StartCoroutine(slowPad);
 		}
 
 		if (_col.GetComponent<Collider>().tag == "JumpPad"){
@@ -233,6 +236,8 @@ public class BallScript : MonoBehaviour {
 				dataManager.RefreshGainedCoin();
 				
 				destGauge += 0.02f*coinAmount;
+				if(destGauge >= 1f)
+					destGauge = 1f;
 
 				//gauge 증가 부여.
 

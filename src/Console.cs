@@ -193,8 +193,6 @@ public class Console : MonoBehaviour {
 		
 		StartCoroutine(CallGameOver());
 
-		// RefreshTotalScore recomputes totals in a coroutine, so finalScore read on the next line
-		// may still hold the value from the previous refresh.
 		dataManager.SendMessage("RefreshTotalScore");
 		scoreDataLabelInGameOver.GetComponent<UILabel>().text=""+dataManager.finalScore;
 
@@ -398,6 +396,9 @@ public class Console : MonoBehaviour {
 		
 		pausePanel.SetActive(false);
 		soundManager.ResumeSound();
+		if(dataManager.playStage==0 ){
+			tutorPanel.SetActive(true);
+		}
 		
 		StartCoroutine(CallPause());
 	}

@@ -331,13 +331,11 @@ public class DataManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// Rebuilds running totals one frame later, after PrintData has updated the labels. On a stage
-	/// clear it adds a 10% bonus, updates the records and ends the game once.
+	/// Rebuilds running totals and the final score at once, then PrintData updates the labels. On a
+	/// stage clear it adds a 10% bonus, updates the records and ends the game once.
 	/// </summary>
 	IEnumerator CallTotalScore()
 	{
-		PrintData();
-		yield return null;
 
 			
 			int i=0;
@@ -382,6 +380,8 @@ public class DataManager : MonoBehaviour {
 				gameObject.GetComponent<Console>().GameOverTrue(true);
 			}
 		}
+		PrintData();
+		yield return null;
 		StopCoroutine(CallTotalScore());
 	}
 

@@ -56,10 +56,11 @@ public class GameUtils : MonoBehaviour
 	public static bool CheckAnotherday()
 	{
 		int lastDay = ObscuredPrefs.GetInt("LAST_DAY_DOR_DAILY_REWARD",-1);
-		Debug.Log("CheckAnotherday / " + lastDay +" // "+ DateTime.Now.Day);
+		int today = DateTime.Today.Year * 10000 + DateTime.Today.Month * 100 + DateTime.Today.Day;
+		Debug.Log("CheckAnotherday / " + lastDay +" // "+ today);
 		
-		if(lastDay != DateTime.Now.Day){
-			ObscuredPrefs.SetInt("LAST_DAY_DOR_DAILY_REWARD", DateTime.Now.Day);
+		if(lastDay != today){
+			ObscuredPrefs.SetInt("LAST_DAY_DOR_DAILY_REWARD", today);
 			return true;
 		}
 		

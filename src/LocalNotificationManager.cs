@@ -67,7 +67,7 @@ public class LocalNotificationManager : MonoSingleton<LocalNotificationManager>
     {
         Debug.Log("SetNotification");
         // 여기서, 알림을 설정합니다.
-        int[] indexArr = { 1, 2, 3, 4 };
+        int[] indexArr = { 0, 1, 2, 3 };
         reshuffle(indexArr);
         // Delay is in seconds. For example, 1 * 24 * 60 * 60 = 86400 is one day, so the reminders
         // fall at 1, 3, 7 and 14 days.

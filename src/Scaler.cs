@@ -12,6 +12,6 @@ public class Scaler : MonoBehaviour
         // object; at 1080 × 1920 it is 1.
         var heightFix = defaultWidthHeightRatio / currentWidthHeightRatio;
 
-        transform.localScale = new Vector2(transform.localScale.x * heightFix, transform.localScale.y * heightFix);
+        transform.localScale = new Vector3(transform.localScale.x * heightFix, transform.localScale.y * heightFix, transform.localScale.z);
     }
 }

@@ -11,12 +11,12 @@ using Xunit;
 static class Play
 {
     /// <summary>A fresh start, or with keepRecords a start that finds the records already kept.</summary>
-    public static Player Start(bool keepRecords = false)
+    public static Player Start(bool keepRecords = false, RuntimePlatform platform = RuntimePlatform.Android)
     {
         EngineHost.Reset();
         Assets.SimpleAndroidNotifications.NotificationManager.scheduled.Clear();
         BallScript.leftPushing = BallScript.rightPushing = false;
-        Application.platform = RuntimePlatform.Android;
+        Application.platform = platform;
         if (!keepRecords) NewRecords();
         return new Player();
     }

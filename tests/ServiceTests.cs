@@ -23,6 +23,15 @@ public class AdTests
     }
 
     [Fact]
+    public void AnIPhoneAsksForTheIosAdUnits()
+    {
+        Play.Start(platform: RuntimePlatform.IPhonePlayer);
+        Admob.ShowInterstitialAds();
+        Assert.Contains("ad banner " + AdmobManager.iosBannerId, EngineHost.events);
+        Assert.Contains("ad interstitial " + AdmobManager.iosInterstitialId, EngineHost.events);
+    }
+
+    [Fact]
     public void InterstitialShowsAtMostOnceIn180SecondsAndAClosedOneIsReplaced()
     {
         Play.Start();

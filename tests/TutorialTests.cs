@@ -17,6 +17,11 @@ public class TutorialTests
         Assert.False(tutor.boosterEnabled);
         Assert.Null(GameObject.Find("EnergyBallSet"));
         Assert.True(Shadow(0) && !Shadow(1));
+        // Pause hides the hint, and Continue shows it again as the pause button does.
+        player.Run("click OnClickPause");
+        Assert.Null(GameObject.Find("TutorialPanel"));
+        player.Run("click OnClickContinue");
+        Assert.NotNull(GameObject.Find("TutorialPanel"));
 
         // Step 1 lets the ball steer right only; holding a button hides the hint until 2 s after release.
         player.Run("press left", "wait 0.3", "release left");
