@@ -56,7 +56,7 @@ public class GameUtils : MonoBehaviour
 	public static bool CheckAnotherday()
 	{
 		int lastDay = ObscuredPrefs.GetInt("LAST_DAY_DOR_DAILY_REWARD",-1);
-		int today = DateTime.Today.Year * 10000 + DateTime.Today.Month * 100 + DateTime.Today.Day;
+		int today = (int)(DateTime.Today.Ticks / TimeSpan.TicksPerDay); // days since 1 January 0001
 		Debug.Log("CheckAnotherday / " + lastDay +" // "+ today);
 		
 		if(lastDay != today){
