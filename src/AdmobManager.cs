@@ -11,7 +11,7 @@ public class AdmobManager : MonoSingleton<AdmobManager>{
 
 	public SoundManager soundManager;
 
-	public const string androidBaannerId = "YOUR_ANDROID_BANNER_AD_UNIT_ID";
+	public const string androidBannerId = "YOUR_ANDROID_BANNER_AD_UNIT_ID";
 	public const string iosBannerId = "YOUR_IOS_BANNER_AD_UNIT_ID";
 	
 	BannerView bannerView;
@@ -27,7 +27,7 @@ public class AdmobManager : MonoSingleton<AdmobManager>{
 
 	int lastDoubleTick = 0;
 	public bool isDouble = false;
-	TimeSpan doubleRemainTimeSpan = new TimeSpan();
+	TimeSpan doubleElapsedTimeSpan = new TimeSpan();
 
 	public int currentCoinAdMultiply = 1;
 	/// <summary>
@@ -118,7 +118,7 @@ public class AdmobManager : MonoSingleton<AdmobManager>{
 
 		string adUnitId;
 		
-		adUnitId = androidBaannerId;
+		adUnitId = androidBannerId;
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
 			adUnitId = iosBannerId;
 
@@ -157,8 +157,8 @@ public class AdmobManager : MonoSingleton<AdmobManager>{
 	/// value.
 	/// </summary>
 	public int GetDoubleRemainTimeSec(){
-		doubleRemainTimeSpan = DateTime.UtcNow - GameUtils.UnixTimeStampToDateTime(lastDoubleTick);
+		doubleElapsedTimeSpan = DateTime.UtcNow - GameUtils.UnixTimeStampToDateTime(lastDoubleTick);
 
-		return Mathf.Max(0, currentCoinAdMultiplyTime - (int)doubleRemainTimeSpan.TotalSeconds);
+		return Mathf.Max(0, currentCoinAdMultiplyTime - (int)doubleElapsedTimeSpan.TotalSeconds);
 	}
 }
