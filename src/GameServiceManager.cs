@@ -90,26 +90,26 @@ public static class GameServiceManager
 
 	private static string GetAchievementId()
 	{
-		string leaderBoardId = "ACHIEVEMENT_ID_STAGE_CLEAR_0";
+		string achievementId = "ACHIEVEMENT_ID_STAGE_CLEAR_0";
 
-		int stageClear = ObscuredPrefs.GetInt("PlayStage", 1);
-		switch(stageClear)
+		int stage = ObscuredPrefs.GetInt("PlayStage", 1);
+		switch(stage)
 		{
 		case 0 :
-			leaderBoardId = "ACHIEVEMENT_ID_STAGE_CLEAR_0";
+			achievementId = "ACHIEVEMENT_ID_STAGE_CLEAR_0";
 			break;
 		case 1 :
-			leaderBoardId = "ACHIEVEMENT_ID_STAGE_CLEAR_1";
+			achievementId = "ACHIEVEMENT_ID_STAGE_CLEAR_1";
 			break;
 		case 2 :
-			leaderBoardId = "ACHIEVEMENT_ID_STAGE_CLEAR_2";
+			achievementId = "ACHIEVEMENT_ID_STAGE_CLEAR_2";
 			break;
 		case 3 :
-			leaderBoardId = "ACHIEVEMENT_ID_STAGE_CLEAR_3";
+			achievementId = "ACHIEVEMENT_ID_STAGE_CLEAR_3";
 			break;
 		}
 
-		return leaderBoardId;
+		return achievementId;
 	}
 
 
