@@ -99,30 +99,30 @@ public class MainConsole : MonoBehaviour
         mainPanel.transform.FindChild("PlayButtonInMain").gameObject.SetActive(true);
     }
 
-    IEnumerator Call()
+    IEnumerator CallEscape()
     {
         yield return null;
         coroutineChecked = true;
-        StopCoroutine(Call());
+        StopCoroutine(CallEscape());
     }
 
     void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            // coroutineChecked locks the Escape toggle until Call clears it one frame later, so a
-            // single press flips the panel only once.
+            // coroutineChecked locks the Escape toggle until CallEscape clears it one frame later, so
+            // a single press flips the panel only once.
             if (!isQuitClicked && coroutineChecked)
             {
                 coroutineChecked = false;
                 OnClickQuitInMain();
-                StartCoroutine(Call());
+                StartCoroutine(CallEscape());
             }
             else if (isQuitClicked && coroutineChecked)
             {
                 coroutineChecked = false;
                 OnClickNoInMain();
-                StartCoroutine(Call());
+                StartCoroutine(CallEscape());
             }
         }
     }
