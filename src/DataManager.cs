@@ -317,10 +317,10 @@ public class DataManager : MonoBehaviour {
 		
 		int day = PlayerPrefs.GetInt("Day");                     
 		int month = PlayerPrefs.GetInt("Month");
-		int day2 = DateTime.Now.Day;                     
-		int month2 = DateTime.Now.Month;
+		int currDay = DateTime.Now.Day;                     
+		int currMonth = DateTime.Now.Month;
 		
-		if(day!=day2 || month!=month2)
+		if(day!=currDay || month!=currMonth)
 		{
 			for(int i=0;i<4;i++)
 			{
