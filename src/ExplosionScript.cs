@@ -9,7 +9,7 @@ public class ExplosionScript : MonoBehaviour
 	public void CreateExplosionIns()
     {
         isLived = true;
-        GameObject go = (GameObject)gameObject.transform.Find("HitEmitter_B").gameObject;
+        GameObject go = gameObject.transform.Find("HitEmitter_B").gameObject;
         go.GetComponent<ParticleSystem>().Play();
 	}
 

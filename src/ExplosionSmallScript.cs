@@ -9,7 +9,7 @@ public class ExplosionSmallScript : MonoBehaviour
 	public void CreateExplosionSmallIns()
     {
         isLived = true;
-        GameObject go = (GameObject)gameObject.transform.Find("HitWave").gameObject;
+        GameObject go = gameObject.transform.Find("HitWave").gameObject;
         go.GetComponent<ParticleSystem>().Play();
 	}
 

@@ -57,7 +57,7 @@ public class PinSetManager : MonoBehaviour
             if (!pin[i].GetComponent<Rigidbody>())
             {
                 pin[i].AddComponent<Rigidbody>();
-                pin[i].GetComponent<Rigidbody>().mass = (float)0.1;
+                pin[i].GetComponent<Rigidbody>().mass = 0.1f;
             }
         }
     }

@@ -35,7 +35,7 @@ public class SensorScript : MonoBehaviour
             if (transform.parent.GetComponent<BallScript>().isBoost)
             {
                 //mass를 낮추어서 핀의 충돌효과를 약하게
-                _col.GetComponent<Collider>().gameObject.GetComponent<Rigidbody>().mass = (float)0.1;
+                _col.GetComponent<Collider>().gameObject.GetComponent<Rigidbody>().mass = 0.1f;
             }
 
             else
