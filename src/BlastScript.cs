@@ -18,7 +18,7 @@ public class BlastScript : MonoBehaviour {
     /// the instance is still in use.
     /// </summary>
     IEnumerator CallBlast() {
-        yield return new WaitForSeconds(2f);
+        yield return new WaitForSeconds(limitTime);
         isLived = false;
         transform.position = new Vector3(50, 50, 50);
         StopCoroutine(CallBlast());

@@ -31,7 +31,7 @@ public class GameUtils : MonoBehaviour
 
 	public static int GetNowTick()
 	{
-		TimeSpan span = (System.DateTime.Now.Subtract (new DateTime (1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)));		
+		TimeSpan span = (System.DateTime.Now.Subtract (Epoch));		
 		return (int)span.TotalSeconds;
 	}
 
