@@ -174,7 +174,7 @@ public class Console : MonoBehaviour {
 	/// </summary>
 	public void GameOverTrue(bool isClear){
 
-		Debug.Log("â¯ï¸ GameOverTrue");
+		Debug.Log("⏯️ GameOverTrue");
 		dataManager.TurnOffAllMultiplyCoinObj();
 		tutorPanel.SetActive(false);
 		GameObject.Find("BallShadow").GetComponent<Projector>().enabled=false;
